@@ -11,12 +11,12 @@ public class PlateTrigger : MonoBehaviour
     }
 
     void OnTriggerEnter(Collider other) {
-        if(other.name == "FPSController") {
+        if(other.name == "FPSController" && !triggered) {
             triggered = true;
             Debug.Log("Player hit the pressure plate");
             _animator.SetBool("triggered", triggered);
-            // Each entry schedules its own disable after 5 s. Re-entering before then counts this
-            // plate twice until both timers fire.
+            // Schedules the disable after 5 s; until then, re-entering neither counts nor times
+            // this plate again.
             Invoke("disable", 5.0F);
             PlateTimer.platesTriggered++;
         }

@@ -222,6 +222,23 @@ public class ScriptTests : IDisposable
     }
 
     [Fact]
+    public void APlateSteppedOnTwiceIsCountedOnce()
+    {
+        var player = Player();
+        var (plate1, _) = Plates();
+        Host.Frame(1);
+        plate1.gameObject.SendMessage("OnTriggerEnter", player);
+        plate1.gameObject.SendMessage("OnTriggerExit", player);
+        Host.Frame(1);
+        plate1.gameObject.SendMessage("OnTriggerEnter", player);
+        Host.Frame(1);
+        Assert.Equal(1, PlateTimer.platesTriggered);
+        Host.Frame(3);
+        Assert.Equal(0, PlateTimer.platesTriggered);
+        Assert.DoesNotContain("TRIGGERÖITY", log.ToString());
+    }
+
+    [Fact]
     public void TheGoalTeleportsThePlayerToTheBeacon()
     {
         var (master, player) = Master();
